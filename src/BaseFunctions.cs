@@ -1,4 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Net.NetworkInformation;
+using System.Reflection;
+using System.Windows.Forms;
 
 namespace WinPlugin
 {
@@ -19,39 +26,64 @@ namespace WinPlugin
 
         public static bool isNetworkAvaliable()
         {
-            // Always reports the network as available.
-            return true;
+            return NetworkInterface.GetIsNetworkAvailable();
         }
 
         public static string GetCurrentAppName()
         {
-            return "AppName";
+            var entry = Assembly.GetEntryAssembly();
+            return entry == null ? Process.GetCurrentProcess().ProcessName : entry.GetName().Name;
         }
 
 		/// <summary>
-		/// callBack is never invoked, so code waiting for a button result never continues.
+		/// callBack gets firstButton when the button is pressed or the window closed.
 		/// </summary>
 		public static void messageBox(string message, string caption, string buttonTitle = "OK", ButtonListenerInDialog callBack = null)
         {
-
+			show(message, caption, callBack, buttonTitle);
 		}
 		
 		/// <summary>
-		/// callBack is never invoked here either, so neither button result is ever delivered.
+		/// callBack gets the button pressed, and secondButton when the window is closed.
 		/// </summary>
 		public static void dialog(string message, string caption, string Button1Tag, string Button2Tag, ButtonListenerInDialog callBack)
 		{
+			show(message, caption, callBack, Button1Tag, Button2Tag);
+		}
 
+		/// <summary>
+		/// Shows a window with the message and a button for each title; closing it counts as the last button.
+		/// </summary>
+		static void show(string message, string caption, ButtonListenerInDialog callBack, params string[] titles)
+		{
+			WinApp.ExecuteOnUIThread(() =>
+			{
+				var result = titles.Length - 1;
+				var form = new Form { Text = caption, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
+				var panel = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown };
+				panel.Controls.Add(new Label { Text = message, AutoSize = true });
+				for (var i = 0; i < titles.Length; i++)
+				{
+					var index = i;
+					var button = new Button { Text = titles[i], AutoSize = true };
+					button.Click += delegate { result = index; form.Close(); };
+					panel.Controls.Add(button);
+				}
+				form.Controls.Add(panel);
+				form.ShowDialog();
+				if (callBack != null)
+					WinApp.ExecuteOnAppThread(() => callBack((DialogResult)result), false);
+			}, false);
 		}
 		
 		public static string GetCurrentLanguage()
 		{
-			return "CurrentLanguage";
+			return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
 		}
 		
 		public static string GetCurrentRegion()
         {
-            return "";
+            return RegionInfo.CurrentRegion.TwoLetterISORegionName;
         }
 
 		public static void openURL(string URL, OpenURLResult callback)
@@ -71,7 +103,8 @@ namespace WinPlugin
 		
 		public static string getBuildVersion()
 		{
-			return "0.0";
+			var entry = Assembly.GetEntryAssembly();
+			return entry == null ? Process.GetCurrentProcess().MainModule.FileVersionInfo.FileVersion : entry.GetName().Version.ToString();
 		}
 		
 		public static void disableOrientationChange(bool orientation)
@@ -90,33 +123,70 @@ namespace WinPlugin
 		}
 		
 		/// <summary>
-		/// Always true, yet the getter below returns an empty string. Code that checks the key and
-		/// then reads it gets an empty string.
+		/// True only for a key that is stored.
 		/// </summary>
 		public static bool isPreferencesContainsKey(string key)
 		{
-			return true;
+			return readPreferences().ContainsKey(key);
 		}
 		
 		public static string plugin_getStringPreferenceParameter(string keyName, string defaultValue)
 		{
-			// Returns String.Empty rather than defaultValue.
-			return String.Empty;
+			string value;
+			return readPreferences().TryGetValue(keyName, out value) ? value : defaultValue;
 		}
 		
 		public static void plugin_setStringPreferenceParameter(string keyName, string newValue)
 		{
+			var preferences = readPreferences();
+			preferences[keyName] = newValue;
+			writePreferences(preferences);
 			
 		}
 
 		public static void plugin_removeStringParameter(string keyName)
 		{
+			var preferences = readPreferences();
+			preferences.Remove(keyName);
+			writePreferences(preferences);
 
 		}
 
         public static void plugin_clearStringParameters()
         {
+            writePreferences(new Dictionary<string, string>());
 
+        }
+
+        /// <summary>
+        /// The preferences file, in the user's local application-data folder under the app's name.
+        /// </summary>
+        static string preferencesPath()
+        {
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), GetCurrentAppName());
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, "preferences");
+        }
+
+        static Dictionary<string, string> readPreferences()
+        {
+            var preferences = new Dictionary<string, string>();
+            var path = preferencesPath();
+            if (File.Exists(path))
+                using (var reader = new BinaryReader(File.OpenRead(path)))
+                    while (reader.BaseStream.Position < reader.BaseStream.Length)
+                        preferences[reader.ReadString()] = reader.ReadString();
+            return preferences;
+        }
+
+        static void writePreferences(Dictionary<string, string> preferences)
+        {
+            using (var writer = new BinaryWriter(File.Create(preferencesPath())))
+                foreach (var preference in preferences)
+                {
+                    writer.Write(preference.Key);
+                    writer.Write(preference.Value);
+                }
         }
 	}
 }
