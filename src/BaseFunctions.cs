@@ -51,9 +51,7 @@ namespace WinPlugin
 			show(message, caption, callBack, Button1Tag, Button2Tag);
 		}
 
-		/// <summary>
-		/// Shows a window with the message and a button for each title; closing it counts as the last button.
-		/// </summary>
+		// Closing the window counts as its last button.
 		static void show(string message, string caption, ButtonListenerInDialog callBack, params string[] titles)
 		{
 			WinApp.ExecuteOnUIThread(() =>
@@ -158,35 +156,32 @@ namespace WinPlugin
 
         }
 
-        /// <summary>
-        /// The preferences file, in the user's local application-data folder under the app's name.
-        /// </summary>
-        static string preferencesPath()
-        {
-            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), GetCurrentAppName());
-            Directory.CreateDirectory(folder);
-            return Path.Combine(folder, "preferences");
-        }
+		static string preferencesPath()
+		{
+			var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), GetCurrentAppName());
+			Directory.CreateDirectory(folder);
+			return Path.Combine(folder, "preferences");
+		}
 
-        static Dictionary<string, string> readPreferences()
-        {
-            var preferences = new Dictionary<string, string>();
-            var path = preferencesPath();
-            if (File.Exists(path))
-                using (var reader = new BinaryReader(File.OpenRead(path)))
-                    while (reader.BaseStream.Position < reader.BaseStream.Length)
-                        preferences[reader.ReadString()] = reader.ReadString();
-            return preferences;
-        }
+		static Dictionary<string, string> readPreferences()
+		{
+			var preferences = new Dictionary<string, string>();
+			var path = preferencesPath();
+			if (File.Exists(path))
+				using (var reader = new BinaryReader(File.OpenRead(path)))
+					while (reader.BaseStream.Position < reader.BaseStream.Length)
+						preferences[reader.ReadString()] = reader.ReadString();
+			return preferences;
+		}
 
-        static void writePreferences(Dictionary<string, string> preferences)
-        {
-            using (var writer = new BinaryWriter(File.Create(preferencesPath())))
-                foreach (var preference in preferences)
-                {
-                    writer.Write(preference.Key);
-                    writer.Write(preference.Value);
-                }
-        }
+		static void writePreferences(Dictionary<string, string> preferences)
+		{
+			using (var writer = new BinaryWriter(File.Create(preferencesPath())))
+				foreach (var preference in preferences)
+				{
+					writer.Write(preference.Key);
+					writer.Write(preference.Value);
+				}
+		}
 	}
 }

@@ -1,6 +1,12 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Globalization;
 #if NETFX_CORE
 using Windows.Storage;
 #endif
@@ -23,56 +29,61 @@ namespace WinPlugin
 		
 		public static void SetCurrentThreadCulture(string culture)
         {
+            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
 
         }
 
         public static string decodeToUtf8(string str)
 		{
-            return "";
+            return Regex.Replace(str, @"\\u([0-9a-fA-F]{4})", match => ((char)Convert.ToInt32(match.Groups[1].Value, 16)).ToString());
 		}
         public static string decodeHTML(string jsonString)
         {
-            return "";
+            return WebUtility.HtmlDecode(jsonString);
         }
 
         public static int GetNetworkType()
         {
-            return 0;
+            var network = NetworkInterface.GetAllNetworkInterfaces().FirstOrDefault(i => i.OperationalStatus == OperationalStatus.Up && i.NetworkInterfaceType != NetworkInterfaceType.Loopback);
+            return network == null ? 0 : (int)network.NetworkInterfaceType;
         }
 
 
         public static Stream GetFileStream(string fileName)
         {
-            return null;
+            return File.OpenRead(fileName);
         }
 
 		public static void CreateFile(string path)
 		{
+            File.Create(path).Close();
 
         }
 
         public static void DeleteFile(string path)
 		{
+            File.Delete(path);
 
 		}
         public static void CopyFileWithOverwrite(string from, string to)
         {
+            File.Copy(from, to, true);
 
         }
 
         public int MemoryUsageLimit()
         {
-            return 0;
+            return (int)(new Microsoft.VisualBasic.Devices.ComputerInfo().TotalPhysicalMemory / 1048576);
         }
 
         public static long GetFileSize(string path)
         {
-            return 0;
+            return new FileInfo(path).Length;
         }
 
         public static bool isFileExist(string path)
         {
-            return true;
+            return File.Exists(path);
         }
         public class Filestream_metro
         {
@@ -91,67 +102,70 @@ namespace WinPlugin
             }
 			public static System.IO.Stream getStream(string path, FileMode mode, FileAccess access)
 			{
-                return null;
+                return new FileStream(path, (System.IO.FileMode)mode, (System.IO.FileAccess)access);
 			}
         }
 
         public class MetroBinaryReader
         {
+            BinaryReader reader;
             public MetroBinaryReader(string path)
             {
+                reader = new BinaryReader(File.OpenRead(path));
                 
             }
             public int getBaseStreamLenght()
             {
-                return 0;
+                return (int)reader.BaseStream.Length;
             }
 
             public int ReadInt32()
             {
-                return 0;
+                return reader.ReadInt32();
             }
 
             public long ReadInt64()
             {
-                return 0;
+                return reader.ReadInt64();
             }
 
             public bool ReadBoolean()
             {
-                return false;
+                return reader.ReadBoolean();
             }
 
             public float ReadSingle()
             {
-                return 0;
+                return reader.ReadSingle();
             }
 
             public byte ReadByte()
             {
-                return 0;
+                return reader.ReadByte();
             }
 
             public sbyte ReadSByte()
             {
-                return 0;
+                return reader.ReadSByte();
             }
 
             public byte[] ReadBytes(int count)
             {
-                return new byte[0];
+                return reader.ReadBytes(count);
             }
             public TimeSpan ReadTimeSpan()
             {
-                return TimeSpan.Zero;
+                return new TimeSpan(reader.ReadInt64());
             }
 
             public DateTime ReadDateTime()
             {
-                return DateTime.Now;
+                return DateTime.FromBinary(reader.ReadInt64());
             }
             
             public void Close()
             {
+                reader.Close();
 
             }
         }
@@ -159,59 +173,84 @@ namespace WinPlugin
         public class MetroBinaryWriter
         {
             public static Action onDiskIsFullException;
+            BinaryWriter writer;
             public MetroBinaryWriter(string path)
             {
+                writer = new BinaryWriter(File.Create(path));
 
             }
 
             public void WriteInt32(int value)
             {
+                write(() => writer.Write(value));
 
             }
 
             public void WriteInt64(int value)
             {
+                write(() => writer.Write((long)value));
 
             }
 
             public void WriteBoolean(bool value)
             {
+                write(() => writer.Write(value));
 
             }
 
             public void WriteSingle(float value)
             {
+                write(() => writer.Write(value));
 
             }
 
             public void WriteByte(byte value)
             {
+                write(() => writer.Write(value));
 
             }
 
             public void WriteSByte(sbyte value)
             {
+                write(() => writer.Write(value));
 
             }
 
             public void WriteBytes(byte[] value)
             {
+                write(() => writer.Write(value));
 
             }
 
             public void WriteDateTime(DateTime value)
             {
+                write(() => writer.Write(value.ToBinary()));
 
             }
 
             public void WriteTimeSpan(TimeSpan value)
             {
+                write(() => writer.Write(value.Ticks));
 
             }
 
             public void Close()
             {
+                write(writer.Close);
 
+            }
+
+            // A full disk goes to onDiskIsFullException, when the game set it, instead of throwing.
+            void write(Action action)
+            {
+                try
+                {
+                    action();
+                }
+                catch (IOException e) when (onDiskIsFullException != null && ((e.HResult & 0xFFFF) == 39 || (e.HResult & 0xFFFF) == 112))
+                {
+                    onDiskIsFullException();
+                }
             }
         }
 		

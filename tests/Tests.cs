@@ -1,0 +1,157 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using WinPlugin;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Sets what the host app hands in, as the example does; the test classes derive from it.
+/// </summary>
+public class Host
+{
+	public Host()
+	{
+		WinApp.ExecuteOnUIThread = (action, wait) => { var thread = new Thread(() => action()); thread.Start(); if (wait) thread.Join(); };
+		WinApp.ExecuteOnAppThread = (action, wait) => action();
+		WinApp.WinPluginDebugMode = () => true;
+	}
+
+	/// <summary>
+	/// Waits for the window with this caption to open.
+	/// </summary>
+	protected static Form Window(string caption)
+	{
+		for (var i = 0; i < 200; i++, Thread.Sleep(50))
+		{
+			var form = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.Text == caption);
+			if (form != null)
+				return form;
+		}
+		throw new TimeoutException(caption);
+	}
+}
+
+public class BaseFunctionsTests : Host
+{
+	[Fact]
+	public void DialogDeliversTheButtonPressedOnItsWindow()
+	{
+		BaseFunctions.DialogResult? result = null;
+		BaseFunctions.dialog("Buy it?", "Dialog test", "Buy", "Later", pressed => result = pressed);
+		var form = Window("Dialog test");
+		form.Invoke((Action)(() => form.Controls[0].Controls.OfType<Button>().Single(button => button.Text == "Later").PerformClick()));
+		Assert.True(SpinWait.SpinUntil(() => result.HasValue, 10000));
+		Assert.Equal(BaseFunctions.DialogResult.secondButton, result);
+	}
+
+	[Fact]
+	public void PreferencesAreStoredDefaultedRemovedAndCleared()
+	{
+		BaseFunctions.plugin_clearStringParameters();
+		Assert.Equal("none", BaseFunctions.plugin_getStringPreferenceParameter("a", "none"));
+		BaseFunctions.plugin_setStringPreferenceParameter("a", "1\n=2");
+		BaseFunctions.plugin_setStringPreferenceParameter("b", "3");
+		Assert.Equal("1\n=2", BaseFunctions.plugin_getStringPreferenceParameter("a", "none"));
+		BaseFunctions.plugin_removeStringParameter("a");
+		Assert.False(BaseFunctions.isPreferencesContainsKey("a"));
+		Assert.True(BaseFunctions.isPreferencesContainsKey("b"));
+		BaseFunctions.plugin_clearStringParameters();
+		Assert.False(BaseFunctions.isPreferencesContainsKey("b"));
+	}
+
+	[Fact]
+	public void TheThreadCultureSetGivesTheLanguage()
+	{
+		WinApp.SetCurrentThreadCulture("ru-RU");
+		Assert.Equal("ru-RU", Thread.CurrentThread.CurrentCulture.Name);
+		Assert.Equal("ru", BaseFunctions.GetCurrentLanguage());
+	}
+
+	[Fact]
+	public void LogWritesInDebugModeOnly()
+	{
+		var written = new StringWriter();
+		var listener = new TextWriterTraceListener(written);
+		Trace.Listeners.Add(listener);
+		WinDebug.Log("written");
+		WinApp.WinPluginDebugMode = () => false;
+		WinDebug.Log("dropped");
+		Trace.Listeners.Remove(listener);
+		Assert.Equal("written" + Environment.NewLine, written.ToString());
+	}
+}
+
+public class WinAppTests : Host
+{
+	[Fact]
+	public void FilesAreCreatedSizedCopiedOpenedAndDeleted()
+	{
+		var from = Path.GetTempFileName();
+		var to = Path.GetTempFileName();
+		WinApp.CreateFile(from);
+		Assert.Equal(0, WinApp.GetFileSize(from));
+		using (var stream = WinApp.Filestream_metro.getStream(from, WinApp.Filestream_metro.FileMode.Append, WinApp.Filestream_metro.FileAccess.Write))
+			stream.Write(new byte[3], 0, 3);
+		File.WriteAllText(to, "an older and longer file");
+		WinApp.CopyFileWithOverwrite(from, to);
+		using (var stream = WinApp.GetFileStream(to))
+			Assert.Equal(3, stream.Length);
+		WinApp.DeleteFile(from);
+		Assert.False(WinApp.isFileExist(from));
+		Assert.True(WinApp.isFileExist(to));
+	}
+
+	[Fact]
+	public void ASaveReadsBackWhatWasWritten()
+	{
+		var path = Path.GetTempFileName();
+		var now = DateTime.Now;
+		var writer = new WinApp.MetroBinaryWriter(path);
+		writer.WriteInt32(-7);
+		writer.WriteInt64(int.MaxValue);
+		writer.WriteBoolean(true);
+		writer.WriteSingle(1.5f);
+		writer.WriteByte(200);
+		writer.WriteSByte(-3);
+		writer.WriteBytes(new byte[] { 1, 2 });
+		writer.WriteDateTime(now);
+		writer.WriteTimeSpan(TimeSpan.FromMinutes(90));
+		writer.Close();
+		var reader = new WinApp.MetroBinaryReader(path);
+		Assert.Equal(37, reader.getBaseStreamLenght());
+		Assert.Equal(-7, reader.ReadInt32());
+		Assert.Equal(int.MaxValue, reader.ReadInt64());
+		Assert.True(reader.ReadBoolean());
+		Assert.Equal(1.5f, reader.ReadSingle());
+		Assert.Equal(200, reader.ReadByte());
+		Assert.Equal(-3, reader.ReadSByte());
+		Assert.Equal(new byte[] { 1, 2 }, reader.ReadBytes(2));
+		Assert.Equal(now, reader.ReadDateTime());
+		Assert.Equal(TimeSpan.FromMinutes(90), reader.ReadTimeSpan());
+		reader.Close();
+	}
+
+	[Fact]
+	public void AFullDiskReachesOnDiskIsFullException()
+	{
+		var calls = 0;
+		WinApp.MetroBinaryWriter.onDiskIsFullException = () => calls++;
+		var writer = new WinApp.MetroBinaryWriter("/dev/full");
+		writer.WriteInt32(1);
+		writer.Close();
+		Assert.Equal(1, calls);
+	}
+
+	[Fact]
+	public void DecodersReplaceEscapesAndReferencesOnly()
+	{
+		Assert.Equal("Да, \\x", WinApp.decodeToUtf8("\\u0414\\u0430, \\x"));
+		Assert.Equal("<\"Д\"> &", WinApp.decodeHTML("&lt;&quot;&#1044;&quot;&gt; &amp;"));
+	}
+}
