@@ -86,16 +86,36 @@ namespace WinPlugin
 
 		public static void openURL(string URL, OpenURLResult callback)
 		{
+			var handedOn = true;
+			try
+			{
+				if (Environment.OSVersion.Platform != PlatformID.Unix)
+					Process.Start(URL);
+				else
+				{
+					var xdgOpen = Process.Start("xdg-open", "\"" + URL + "\"");
+					xdgOpen.WaitForExit();
+					handedOn = xdgOpen.ExitCode == 0;
+				}
+			}
+			catch (System.ComponentModel.Win32Exception)
+			{
+				handedOn = false;
+			}
+			if (callback != null)
+				callback(handedOn);
 
 		}
 
 		public static void rateIt()
 		{
+			openURL("ms-windows-store://review/?PFN=" + GetCurrentAppName(), null);
 
 		}
 		
 		public static void showAppInTheStore()
 		{
+			openURL("ms-windows-store://pdp/?PFN=" + GetCurrentAppName(), null);
 			
 		}
 		
@@ -107,16 +127,19 @@ namespace WinPlugin
 		
 		public static void disableOrientationChange(bool orientation)
 		{
+			Device.RotationLock = orientation ? Device.Rotation.Portrait : Device.Rotation.Landscape;
 			
 		}
 
 		public static void enableOrientationChange()
 		{
+			Device.RotationLock = Device.Rotation.Free;
 
 		}
 		
 		public static void PreventScreenLock(bool prevent)
 		{
+			Device.KeepScreenOn = prevent;
 			
 		}
 		

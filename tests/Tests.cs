@@ -10,9 +10,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>
-/// Sets what the host app hands in, as the example does; the test classes derive from it.
-/// </summary>
+// Sets what the host app hands in, as the example does.
 public class Host
 {
 	public Host()
@@ -22,9 +20,11 @@ public class Host
 		WinApp.WinPluginDebugMode = () => true;
 	}
 
-	/// <summary>
-	/// Waits for the window with this caption to open.
-	/// </summary>
+	protected static string Stub(string name)
+	{
+		return Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "/../../../../stubs/" + name);
+	}
+
 	protected static Form Window(string caption)
 	{
 		for (var i = 0; i < 200; i++, Thread.Sleep(50))
@@ -153,5 +153,35 @@ public class WinAppTests : Host
 	{
 		Assert.Equal("Да, \\x", WinApp.decodeToUtf8("\\u0414\\u0430, \\x"));
 		Assert.Equal("<\"Д\"> &", WinApp.decodeHTML("&lt;&quot;&#1044;&quot;&gt; &amp;"));
+	}
+}
+
+public class LinkAndDisplayTests : Host
+{
+	[Fact]
+	public void URLsReachTheBrowserOrReportFalse()
+	{
+		var log = Path.GetTempFileName();
+		Environment.SetEnvironmentVariable("BROWSER_LOG", log);
+		Environment.SetEnvironmentVariable("BROWSER", Stub("browser"));
+		bool? handedOn = null;
+		BaseFunctions.openURL("http://localhost/a b", result => handedOn = result);
+		BaseFunctions.rateIt();
+		Assert.True(handedOn);
+		Assert.Equal(new[] { "http://localhost/a b", "ms-windows-store://review/?PFN=" + BaseFunctions.GetCurrentAppName() }, File.ReadAllLines(log));
+		Environment.SetEnvironmentVariable("BROWSER", "/none");
+		BaseFunctions.openURL("http://localhost/", result => handedOn = result);
+		Assert.False(handedOn);
+	}
+
+	[Fact]
+	public void TheDisplayIsLockedFreedAndKeptOn()
+	{
+		BaseFunctions.disableOrientationChange(false);
+		Assert.Equal(Device.Rotation.Landscape, Device.RotationLock);
+		BaseFunctions.enableOrientationChange();
+		Assert.Equal(Device.Rotation.Free, Device.RotationLock);
+		BaseFunctions.PreventScreenLock(true);
+		Assert.True(Device.KeepScreenOn);
 	}
 }
