@@ -1,4 +1,4 @@
-// The host app in short: it hands the plug-in what a game's host hands it, then makes a few calls a game makes at its start.
+// A short host: it does the host app's part, then makes a few calls a game makes at its start.
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -15,7 +15,7 @@ static class Program
 		AdClient.showVideo = Ads.Show;
 		Trace.Listeners.Add(new ConsoleTraceListener());
 		new WinApp();
-		WinDebug.Log("The game has started");
+		WinDebug.Log("Started");
 		AdClient.Init();
 		AdClient.showVideo(shown => Console.WriteLine("Video shown: " + shown));
 		var starts = int.Parse(BaseFunctions.plugin_getStringPreferenceParameter("starts", "0")) + 1;
@@ -24,15 +24,15 @@ static class Program
 		var answered = new ManualResetEvent(false);
 		BaseFunctions.dialog("Buy the full version?", "Full version", "Buy", "Later", result =>
 		{
-			Console.WriteLine("Dialog: " + result);
+			Console.WriteLine("Pressed: " + result);
 			if (result == BaseFunctions.DialogResult.firstButton)
 			{
-				PurchaseManager.PurchaseCompleted = (bought, product) => Console.WriteLine("Purchase of " + product + ": " + bought);
+				PurchaseManager.PurchaseCompleted = (bought, id) => Console.WriteLine("Bought " + id + ": " + bought);
 				new PurchaseManager().PurchaseApp();
 			}
 			answered.Set();
 		});
 		answered.WaitOne();
-		Console.WriteLine("Full version: " + PurchaseManager.IsFull);
+		Console.WriteLine("Full: " + PurchaseManager.IsFull);
 	}
 }

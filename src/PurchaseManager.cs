@@ -30,11 +30,16 @@ namespace WinPlugin
 		
 		public PurchaseManager(bool isNeedValidateApp = false)
 		{
+			Store.LicenseChanged += OnLicenseChanged;
+			RefreshCache();
 
 		}
 
 		public static void RefreshCache()
 		{
+			license = new LicenseInformation { isActive = Store.AppActive, isTrial = Store.AppTrial };
+			if (returnProductInfoToWinPurchaseComponent != null)
+				returnProductInfoToWinPurchaseComponent(new Dictionary<string, string>(Store.Prices), new List<string>(Store.Sold));
 
 		}
 
@@ -42,19 +47,20 @@ namespace WinPlugin
         {
             get
             {
-                // Always true, so the game always behaves as the full version.
-                return true;
+                return license != null && license.isActive && !license.isTrial;
             }
         }
 
 		public void ReportUnfulfilledConsumables()
 		{
+			foreach (var productID in Store.Unfulfilled.ToArray())
+				fulfil(productID);
 
 		}
 
 		public static bool isProductActive(string ProductID)
 		{
-            return false;
+            return Store.Sold.Contains(ProductID);
 		}
 		
 		public void PurchaseApp(bool isNeedValidate = false, string additionalVerifyData = "none")
@@ -62,11 +68,14 @@ namespace WinPlugin
 			// PurchaseCompleted must be assigned before this call, or it throws
 			// NullReferenceException. The callback runs synchronously and reports false unless
 			// OnLicenseChanged has run.
+			Store.Sell(APPLICATION, false);
 			PurchaseCompleted(PurchaseAppResult, APPLICATION);
 		}
 		
 		public void PurchaseProduct(string ProductID, bool isConsumable = false, bool isNeedValidate = false, string additionalVerifyData = "none")
 		{
+			if (Store.Sell(ProductID, isConsumable) && isConsumable)
+				fulfil(ProductID);
 			PurchaseCompleted(PurchaseProductResult, ProductID);
 		}
 		
@@ -76,11 +85,20 @@ namespace WinPlugin
 			// success.
 			PurchaseAppResult = true;
 			PurchaseProductResult = true;
+			RefreshCache();
+		}
+
+		// Hands a consumable sold to the game, then reports it fulfilled to the store.
+		static void fulfil(string productID)
+		{
+			if (FulfilledConsumableNeedEnable == null)
+				return;
+			FulfilledConsumableNeedEnable(productID);
+			Store.Unfulfilled.Remove(productID);
 		}
 		public static string GetPrice(string ProductID, string defaultPrice)
 		{
-			// Returns defaultPrice unchanged, so callers always see their own fallback text.
-			return defaultPrice;
+			return Store.Prices.TryGetValue(ProductID, out var price) ? price : defaultPrice;
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -20,20 +21,13 @@ public class Host
 		WinApp.WinPluginDebugMode = () => true;
 	}
 
-	protected static string Stub(string name)
-	{
-		return Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "/../../../../stubs/" + name);
-	}
+	protected static string Stub(string name) => Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "/../../../../stubs/" + name);
 
 	protected static Form Window(string caption)
 	{
-		for (var i = 0; i < 200; i++, Thread.Sleep(50))
-		{
-			var form = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.Text == caption);
-			if (form != null)
-				return form;
-		}
-		throw new TimeoutException(caption);
+		Form form = null;
+		Assert.True(SpinWait.SpinUntil(() => (form = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.Text == caption)) != null, 10000));
+		return form;
 	}
 }
 
@@ -183,5 +177,53 @@ public class LinkAndDisplayTests : Host
 		Assert.Equal(Device.Rotation.Free, Device.RotationLock);
 		BaseFunctions.PreventScreenLock(true);
 		Assert.True(Device.KeepScreenOn);
+	}
+}
+
+public class PurchaseManagerTests : Host
+{
+	bool? reported;
+
+	public PurchaseManagerTests()
+	{
+		PurchaseManager.PurchaseCompleted = (result, product) => reported = result;
+		Store.Paid = false;
+	}
+
+	[Fact]
+	public void TheAppIsFullOnlyOncePaid()
+	{
+		var manager = new PurchaseManager();
+		manager.PurchaseApp();
+		Assert.False(reported);
+		Assert.False(PurchaseManager.IsFull);
+		Store.Paid = true;
+		manager.PurchaseApp();
+		Assert.True(reported);
+		Assert.True(PurchaseManager.IsFull);
+	}
+
+	[Fact]
+	public void PricesComeFromTheStoreOrTheFallback()
+	{
+		Store.Prices["coins"] = "$1";
+		Assert.Equal("$1", PurchaseManager.GetPrice("coins", "?"));
+		Assert.Equal("?", PurchaseManager.GetPrice("gems", "?"));
+	}
+
+	[Fact]
+	public void ProductsSoldAreActiveAndConsumablesFulfilledOnce()
+	{
+		var fulfilled = new List<string>();
+		PurchaseManager.FulfilledConsumableNeedEnable = fulfilled.Add;
+		Store.Paid = true;
+		var manager = new PurchaseManager();
+		manager.PurchaseProduct("noads");
+		manager.PurchaseProduct("coins", true);
+		manager.ReportUnfulfilledConsumables();
+		Assert.True(reported);
+		Assert.True(PurchaseManager.isProductActive("noads"));
+		Assert.Equal(new[] { "coins" }, fulfilled);
+		Assert.Empty(Store.Unfulfilled);
 	}
 }
