@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Threading;
 using System.Windows.Forms;
 using WinPlugin;
@@ -225,5 +226,36 @@ public class PurchaseManagerTests : Host
 		Assert.True(PurchaseManager.isProductActive("noads"));
 		Assert.Equal(new[] { "coins" }, fulfilled);
 		Assert.Empty(Store.Unfulfilled);
+	}
+}
+
+public class NotificationManagerTests : Host
+{
+	[Fact]
+	public void AReminderShowsAtItsTimeAndRefusesAPastTimeOrAPendingName()
+	{
+		Assert.True(NotificationManager.CreateNewReminder("Reminder test", "Come back", DateTime.Now.AddMilliseconds(300), "r"));
+		Assert.False(NotificationManager.CreateNewReminder("Reminder test", "Again", DateTime.Now.AddHours(1), "r"));
+		Assert.False(NotificationManager.CreateNewReminder("Reminder test", "Past", DateTime.Now.AddHours(-1), "s"));
+		var window = Window("Reminder test");
+		window.Invoke((Action)window.Close);
+	}
+
+	[Fact]
+	public void APendingAlarmIsCancelledOnce()
+	{
+		Assert.True(NotificationManager.CreateNewAlarm("Wake up", DateTime.Now.AddHours(1), "a"));
+		Assert.True(NotificationManager.CanselAlarm("a"));
+		Assert.False(NotificationManager.CanselAlarm("a"));
+	}
+
+	[Fact]
+	public void APushPostedReachesRecieveWinPush()
+	{
+		string received = null;
+		NotificationManager.RecieveWinPush = push => received = push;
+		NotificationManager.Init();
+		new WebClient().UploadString(NotificationManager.pushChannelUri, "news");
+		Assert.Equal("news", received);
 	}
 }
