@@ -1,4 +1,3 @@
-// A short host: it does the host app's part, then makes a few calls a game makes at its start.
 using System;
 using System.Diagnostics;
 using System.Threading;

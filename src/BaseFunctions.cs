@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Windows.Forms;
@@ -57,17 +58,14 @@ namespace WinPlugin
 			WinApp.ExecuteOnUIThread(() =>
 			{
 				var result = titles.Length - 1;
-				var form = new Form { Text = caption, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
-				var panel = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown };
+				var form = new Form { Text = caption, AutoSize = true };
+				var panel = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown, Parent = form };
 				panel.Controls.Add(new Label { Text = message, AutoSize = true });
 				for (var i = 0; i < titles.Length; i++)
 				{
 					var index = i;
-					var button = new Button { Text = titles[i], AutoSize = true };
-					button.Click += delegate { result = index; form.Close(); };
-					panel.Controls.Add(button);
+					new Button { Text = titles[i], AutoSize = true, Parent = panel }.Click += delegate { result = index; form.Close(); };
 				}
-				form.Controls.Add(panel);
 				form.ShowDialog();
 				if (callBack != null)
 					WinApp.ExecuteOnAppThread(() => callBack((DialogResult)result), false);
@@ -86,24 +84,17 @@ namespace WinPlugin
 
 		public static void openURL(string URL, OpenURLResult callback)
 		{
-			var handedOn = true;
+			var unix = Environment.OSVersion.Platform == PlatformID.Unix;
+			var handedOn = false;
 			try
 			{
-				if (Environment.OSVersion.Platform != PlatformID.Unix)
-					Process.Start(URL);
-				else
-				{
-					var xdgOpen = Process.Start("xdg-open", "\"" + URL + "\"");
-					xdgOpen.WaitForExit();
-					handedOn = xdgOpen.ExitCode == 0;
-				}
+				var process = unix ? Process.Start("xdg-open", "\"" + URL + "\"") : Process.Start(URL);
+				handedOn = !unix || process.WaitForExit(-1) && process.ExitCode == 0;
 			}
 			catch (System.ComponentModel.Win32Exception)
 			{
-				handedOn = false;
 			}
-			if (callback != null)
-				callback(handedOn);
+			callback?.Invoke(handedOn);
 
 		}
 
@@ -153,8 +144,7 @@ namespace WinPlugin
 		
 		public static string plugin_getStringPreferenceParameter(string keyName, string defaultValue)
 		{
-			string value;
-			return readPreferences().TryGetValue(keyName, out value) ? value : defaultValue;
+			return readPreferences().TryGetValue(keyName, out var value) ? value : defaultValue;
 		}
 		
 		public static void plugin_setStringPreferenceParameter(string keyName, string newValue)
@@ -182,29 +172,20 @@ namespace WinPlugin
 		static string preferencesPath()
 		{
 			var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), GetCurrentAppName());
-			Directory.CreateDirectory(folder);
-			return Path.Combine(folder, "preferences");
+			return Path.Combine(Directory.CreateDirectory(folder).FullName, "preferences");
 		}
 
+		// One escaped key=value line a preference.
 		static Dictionary<string, string> readPreferences()
 		{
-			var preferences = new Dictionary<string, string>();
 			var path = preferencesPath();
-			if (File.Exists(path))
-				using (var reader = new BinaryReader(File.OpenRead(path)))
-					while (reader.BaseStream.Position < reader.BaseStream.Length)
-						preferences[reader.ReadString()] = reader.ReadString();
-			return preferences;
+			var lines = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
+			return lines.Select(line => line.Split('=')).ToDictionary(pair => Uri.UnescapeDataString(pair[0]), pair => Uri.UnescapeDataString(pair[1]));
 		}
 
 		static void writePreferences(Dictionary<string, string> preferences)
 		{
-			using (var writer = new BinaryWriter(File.Create(preferencesPath())))
-				foreach (var preference in preferences)
-				{
-					writer.Write(preference.Key);
-					writer.Write(preference.Value);
-				}
+			File.WriteAllLines(preferencesPath(), preferences.Select(pair => Uri.EscapeDataString(pair.Key) + "=" + Uri.EscapeDataString(pair.Value)));
 		}
 	}
 }

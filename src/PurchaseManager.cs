@@ -37,7 +37,7 @@ namespace WinPlugin
 
 		public static void RefreshCache()
 		{
-			license = new LicenseInformation { isActive = Store.AppActive, isTrial = Store.AppTrial };
+			license = new LicenseInformation { isActive = Store.AppSold, isTrial = !Store.AppSold };
 			if (returnProductInfoToWinPurchaseComponent != null)
 				returnProductInfoToWinPurchaseComponent(new Dictionary<string, string>(Store.Prices), new List<string>(Store.Sold));
 
@@ -88,7 +88,6 @@ namespace WinPlugin
 			RefreshCache();
 		}
 
-		// Hands a consumable sold to the game, then reports it fulfilled to the store.
 		static void fulfil(string productID)
 		{
 			if (FulfilledConsumableNeedEnable == null)

@@ -4,9 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
-using System.Text.RegularExpressions;
 using System.Threading;
-using System.Globalization;
 #if NETFX_CORE
 using Windows.Storage;
 #endif
@@ -29,13 +27,13 @@ namespace WinPlugin
 		
 		public static void SetCurrentThreadCulture(string culture)
         {
-            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
+            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(culture);
 
         }
 
         public static string decodeToUtf8(string str)
 		{
-            return Regex.Replace(str, @"\\u([0-9a-fA-F]{4})", match => ((char)Convert.ToInt32(match.Groups[1].Value, 16)).ToString());
+            return System.Text.RegularExpressions.Regex.Replace(str, @"\\u([0-9a-fA-F]{4})", match => ((char)Convert.ToInt32(match.Groups[1].Value, 16)).ToString());
 		}
         public static string decodeHTML(string jsonString)
         {
@@ -240,7 +238,7 @@ namespace WinPlugin
 
             }
 
-            // A full disk goes to onDiskIsFullException, when the game set it, instead of throwing.
+            // A full disk goes to onDiskIsFullException when it is set.
             void write(Action action)
             {
                 try

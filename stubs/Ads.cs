@@ -1,4 +1,4 @@
-// Stand-in for the ad service that the host app links: the example wires AdClient.Init and AdClient.showVideo to it.
+// Stand-in for the ad service that the host app links; the example wires AdClient to it.
 using System;
 
 namespace WinPlugin {

@@ -1,4 +1,4 @@
-// Stand-in for the phone's display, which these machines lack: it holds the rotation lock and the keep-screen-on request.
+// Stand-in for the phone's display: its rotation lock and its keep-screen-on request.
 namespace WinPlugin {
 	public static class Device {
 		public enum Rotation { Free, Portrait, Landscape }
