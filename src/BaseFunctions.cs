@@ -50,6 +50,7 @@ namespace WinPlugin
 		public static void dialog(string message, string caption, string Button1Tag, string Button2Tag, ButtonListenerInDialog callBack)
 		{
 			show(message, caption, callBack, Button1Tag, Button2Tag);
+
 		}
 
 		// Closing the window counts as its last button.
