@@ -184,9 +184,9 @@ namespace WinPlugin
 
             }
 
-            public void WriteInt64(int value)
+            public void WriteInt64(long value)
             {
-                write(() => writer.Write((long)value));
+                write(() => writer.Write(value));
 
             }
 

@@ -97,7 +97,7 @@ public class Tests
 		var path = Path.GetTempFileName();
 		var writer = new WinApp.MetroBinaryWriter(path);
 		writer.WriteInt32(-7);
-		writer.WriteInt64(int.MaxValue);
+		writer.WriteInt64(long.MaxValue);
 		writer.WriteBoolean(true);
 		writer.WriteSingle(1.5f);
 		writer.WriteByte(200);
@@ -107,7 +107,7 @@ public class Tests
 		writer.WriteTimeSpan(TimeSpan.MaxValue);
 		writer.Close();
 		var reader = new WinApp.MetroBinaryReader(path);
-		Assert.Equal(new object[] { 37, -7, (long)int.MaxValue, true, 1.5f, (byte)200, (sbyte)-3, new byte[] { 1, 2 }, DateTime.MaxValue, TimeSpan.MaxValue },
+		Assert.Equal(new object[] { 37, -7, long.MaxValue, true, 1.5f, (byte)200, (sbyte)-3, new byte[] { 1, 2 }, DateTime.MaxValue, TimeSpan.MaxValue },
 			new object[] { reader.getBaseStreamLenght(), reader.ReadInt32(), reader.ReadInt64(), reader.ReadBoolean(), reader.ReadSingle(), reader.ReadByte(),
 				reader.ReadSByte(), reader.ReadBytes(2), reader.ReadDateTime(), reader.ReadTimeSpan() });
 		reader.Close();
