@@ -90,7 +90,7 @@ namespace WinPlugin
 			try
 			{
 				var process = unix ? Process.Start("xdg-open", "\"" + URL + "\"") : Process.Start(URL);
-				handedOn = !unix || process.WaitForExit(-1) && process.ExitCode == 0;
+				handedOn = !unix || process.WaitForExit(System.Threading.Timeout.Infinite) && process.ExitCode == 0;
 			}
 			catch (System.ComponentModel.Win32Exception)
 			{
